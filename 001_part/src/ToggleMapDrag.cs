@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ToggleMapDrag : MonoBehaviour 
+{
+    void OnClick()
+    {
+        // Each click flips drag controls, so repeated clicks alternate.
+        MapManager.ToggleControls();
+    }
+}
