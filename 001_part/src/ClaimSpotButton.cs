@@ -37,7 +37,7 @@ public class ClaimSpotButton : MonoBehaviour
     {
         switch(response)
         {
-            case DatabaseResponse.OK:
+            case DatabaseResponse.SUCCESS:
                 Menu.SetMenu(MenuEnum.Map, true);
                 // The local listing records the buyer only after the server accepts the claim,
                 // before its marker is re-placed.
@@ -64,7 +64,7 @@ public class ClaimSpotButton : MonoBehaviour
     {
         switch (response)
         {
-            case DatabaseResponse.OK:
+            case DatabaseResponse.SUCCESS:
                 Menu.SetMenu(MenuEnum.Map, true);
                 // The marker is removed only after the server confirms the cancellation.
                 MapManager.RemoveListingMarker(SpotDetails.listing);

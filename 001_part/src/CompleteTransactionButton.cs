@@ -19,7 +19,7 @@ public class CompleteTransactionButton : MonoBehaviour
     {
         switch(response)
         {
-            case DatabaseResponse.OK:
+            case DatabaseResponse.SUCCESS:
                 Menu.SetMenu(MenuEnum.TransactionFinish, true);
                 MapManager.RemoveListingMarker(ExchangeDetails.listing);
                 Footer.SetNone();

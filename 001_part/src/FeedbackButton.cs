@@ -51,7 +51,7 @@ public class FeedbackButton : MonoBehaviour
     {
         switch(response)
         {
-            case DatabaseResponse.OK:
+            case DatabaseResponse.SUCCESS:
                 // Listing mode continues to the karma menu; general feedback returns to the
                 // previous menu.
                 if(listing)

@@ -58,7 +58,7 @@ public class ImParkedButton : MonoBehaviour
     {
         switch(response)
         {
-            case DatabaseResponse.OK:
+            case DatabaseResponse.SUCCESS:
                 int id = node["id"].AsInt;
                 // The local listing mirrors the posted one, using the id the server returned.
                 Listing listing = Listing.Add(id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now.ToLocalTime(), ed.ToLocalTime(), loc, null, null, null);

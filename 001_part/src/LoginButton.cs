@@ -52,7 +52,7 @@ public class LoginButton : MonoBehaviour
     {
 		switch(response) 
         {
-			case DatabaseResponse.OK:
+			case DatabaseResponse.SUCCESS:
 				User.SetPlayer (User.Load (node));
 
 				foreach (var listing in node["listings"].Childs) 

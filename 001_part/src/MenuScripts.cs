@@ -1,9 +1,6 @@
 using SimpleJSON;
 using UnityEngine;
-using Mapzen.Unity;
-using MapzenGo.Models;
 using System.Net.Security;
-using Mapzen.VectorData;
 
 
 /// <summary>

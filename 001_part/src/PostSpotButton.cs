@@ -46,8 +46,8 @@ public class PostSpotButton : MonoBehaviour {
 	
 	private void PostCallback(DatabaseResponse response, JSONNode node) {
 		switch (response) {
-		// Timein is the success response; anything else is shown as an error.
-		case DatabaseResponse.Timein:
+		// SUCCESS is the success response; anything else is shown as an error.
+		case DatabaseResponse.SUCCESS:
 			int id = node["id"].AsInt;
 			// Times are stored as local time to match how the entered end time was parsed.
 			Listing listing = Listing.Add (id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now.ToLocalTime(), ed.ToLocalTime(), location.loc, details.value, node["picture"].Value, picture.photo);

@@ -84,7 +84,7 @@ public class RegisterButton : MonoBehaviour {
 	
 	private void RegisterCallback(DatabaseResponse response, JSONNode node) {
 		switch (response) {
-		case DatabaseResponse.Timein:
+		case DatabaseResponse.SUCCESS:
 			// Credentials are kept from the inputs because the response only carries the new id.
 			Database.SetLogin(username.value, password.value);
 			int id = node["id"].AsInt;
@@ -114,7 +114,7 @@ public class RegisterButton : MonoBehaviour {
 
 	private void CarCallback(DatabaseResponse response, JSONNode node) {
 		switch (response) {
-		case DatabaseResponse.Timein:
+		case DatabaseResponse.SUCCESS:
 			Car car = Car.Add(node["id"].AsInt, make.value, model.value, plate.value, description.value, node["picture"].Value, picture.photo);
 			User.player.AddCar(car);
 			User.player.SetActiveCar(car);

@@ -53,7 +53,7 @@ public class ReturnToCarButton : MonoBehaviour {
 	
 	private void UpdateListingCallback (DatabaseResponse response, JSONNode node) {
 		switch (response) {
-		case DatabaseResponse.Timein:
+		case DatabaseResponse.SUCCESS:
 			Menu.SetMenu (MenuEnum.Map, true);
 			foreach (UIPlayTween tween in GetComponents<UIPlayTween> ()) {
 				tween.Play (true);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Members have no explicit values, so each takes its position from zero: AL is 0, AK is 1, WY is

@@ -4,6 +4,8 @@ using UnityEngine;
 [System.Serializable]
 public partial class MessageScreen : MonoBehaviour
 {
+    public GameObject messageScreen;
+
     /// <summary>
     /// Hides the panel when the scene loads, before any click can show it.
     /// </summary>

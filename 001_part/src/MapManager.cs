@@ -7,7 +7,7 @@ using UnityEngine;
 /// Singleton map controller. Tiles are kept per zoom level in maps, and markers are keyed by their
 /// Listing or User object, so one object has at most one marker.
 /// </summary>
-public class MapManager_old : MonoBehaviour
+public class MapManager : MonoBehaviour
 {
     public UIInput search;
     public UIPanel map;
@@ -42,8 +42,12 @@ public class MapManager_old : MonoBehaviour
     public Transform sellNGUIPrefab;
     public Transform userLocPrefab;
     public Transform otherUserLocPrefab;
+    /// <summary>
+    /// NGUI's drag component on the map, moving the map camera.
+    /// </summary>
+    public UIDragCamera drag;
 
-    private static MapManager_old _instance;
+    private static MapManager _instance;
 
     void Awake()
     {
@@ -431,6 +435,21 @@ public class MapManager_old : MonoBehaviour
         userMarker.mapPos = transform;
 
         userMarker.Reposition();
+    }
+
+    public static void EnableControls()
+    {
+        _instance.drag.enabled = true;
+    }
+
+    public static void DisableControls()
+    {
+        _instance.drag.enabled = false;
+    }
+
+    public static void ToggleControls()
+    {
+        _instance.drag.enabled = !_instance.drag.enabled;
     }
 
     public static void CenterOnUser()

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// The app as a user meets it: one stand-in services instance for the run, the host's scene
+/// built anew for each test, commands typed as in the README.
+/// </summary>
+public static class Host
+{
+	private static int _users;
+
+	static Host ()
+	{
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Path.Combine (Path.GetTempPath (), "parking-tests-" + Guid.NewGuid () + ".json"));
+		Scene.url = Services.Address (Services.Start ());
+		Engine.scenes.Add (Scene.Build);
+	}
+
+	/// <summary>A new start: no saved login, no player, GPS at the given place (or off).</summary>
+	public static void Fresh (string gps = "37.7936 -122.3958")
+	{
+		foreach (string key in new[] { "username", "password" })
+			PlayerPrefs.DeleteKey (key);
+		PlayerPrefs.Save ();
+		LoginButton.savePassword = false;
+		User.UnsetPlayer ();
+		Database.SetLogin (null, null);
+		Program.Command ("gps " + (gps ?? "off"));
+		Application.LoadLevel (0);
+		Engine.Run (0.1f);
+	}
+
+	public static string Run (params string[] commands)
+	{
+		foreach (string command in commands) {
+			Program.Command (command);
+			Engine.Run (0.05f);
+		}
+		return Program.Show ();
+	}
+
+	public static string Text (string path)
+	{
+		GameObject go = Program.Find (path);
+		return go.GetComponent<UIInput> () != null ? go.GetComponent<UIInput> ().value : go.GetComponent<UILabel> ().text;
+	}
+
+	public static bool Active (string path)
+	{
+		return Program.Find (path).activeInHierarchy;
+	}
+
+	public static bool Enabled (string path)
+	{
+		return Program.Find (path).GetComponents<Behaviour> ().Where (b => b is UIButton || b is UIInput).All (b => b.enabled);
+	}
+
+	/// <summary>Registers a new account with its first car (photo taken) through the wizard; returns its username.</summary>
+	public static string Register (string make = "Honda")
+	{
+		string name = "driver" + ++_users + Guid.NewGuid ().ToString ("N").Substring (0, 4);
+		Run ("click UIRoot/Login/Register",
+			"type UIRoot/Registration/General/FirstName Ann",
+			"type UIRoot/Registration/General/LastName Lee",
+			"type UIRoot/Registration/General/Username " + name,
+			"type UIRoot/Registration/General/Email ann@example.com",
+			"type UIRoot/Registration/General/Password secret",
+			"type UIRoot/Registration/General/PasswordConfirm secret",
+			"click UIRoot/Registration/Next/Button",
+			"type UIRoot/Registration/Car/Make " + make,
+			"type UIRoot/Registration/Car/Model Civic",
+			"type UIRoot/Registration/Car/Plate 7ABC123",
+			"type UIRoot/Registration/Car/Description Blue",
+			"click UIRoot/Registration/Car/Camera",
+			"click UIRoot/CameraPreview",
+			"click UIRoot/Registration/Next2",
+			"click UIRoot/Registration/Next2");
+		return name;
+	}
+
+	/// <summary>Logs in from a fresh start.</summary>
+	public static string Login (string username, string password = "secret")
+	{
+		Fresh ();
+		return Run ("type UIRoot/Login/Username " + username, "type UIRoot/Login/Password " + password, "click UIRoot/Login/Login");
+	}
+}
