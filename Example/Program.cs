@@ -113,7 +113,7 @@ public static class Program
 		lines.Add ("map: zoom " + MapManager.zoom + ", camera " + Camera.main.transform.position + ", drag " + (manager.drag.enabled ? "on" : "off"));
 		foreach (GoogleMap tile in manager.gameObject.GetComponentsInChildren<GoogleMap> ().OrderBy (g => g.zoom))
 			lines.Add ("tile: " + tile.name + " at " + tile.centerLocation + (tile.GetComponent<Renderer> ().material.mainTexture != null ? ", picture loaded" : ""));
-		foreach (var marker in MapManager.markers)
+		foreach (var marker in MapManager.markers.Where (m => m.Value != null))
 			lines.Add ("marker: " + marker.Value.transform.parent.name + (marker.Key is Listing l ? " listing " + l.id + " at " + l.location.coordinates : " user") + ", map position " + marker.Value.mapPos.position);
 		return string.Join ("\n", lines);
 	}

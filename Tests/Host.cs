@@ -13,12 +13,22 @@ using Xunit;
 public static class Host
 {
 	private static int _users;
+	private static Microsoft.AspNetCore.Builder.WebApplication _services;
 
 	static Host ()
 	{
 		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Path.Combine (Path.GetTempPath (), "parking-tests-" + Guid.NewGuid () + ".json"));
-		Scene.url = Services.Address (Services.Start ());
 		Engine.scenes.Add (Scene.Build);
+	}
+
+	/// <summary>A new back end, empty, then a fresh start.</summary>
+	public static void Start (string gps = "37.7936 -122.3958")
+	{
+		_services?.StopAsync ().Wait ();
+		_services = Services.Start ();
+		Scene.url = Services.Address (_services);
+		Fresh (gps);
+		MapManager.zoom = 14;
 	}
 
 	/// <summary>A new start: no saved login, no player, GPS at the given place (or off).</summary>
@@ -81,6 +91,25 @@ public static class Host
 			"click UIRoot/Registration/Next2",
 			"click UIRoot/Registration/Next2");
 		return name;
+	}
+
+	/// <summary>Lists a spot with the List Spot form at a typed address.</summary>
+	public static string ListSpot (string end = null, string street = "250 Mission St")
+	{
+		Run ("click UIRoot/Footer/ListSpot", "type UIRoot/ListSpotForm/Street " + street, "type UIRoot/ListSpotForm/City San Francisco", "type UIRoot/ListSpotForm/Details By the hydrant");
+		if (end != null)
+			Run ("type UIRoot/ListSpotForm/End " + end);
+		return Run ("click UIRoot/ListSpotForm/Post");
+	}
+
+	/// <summary>On a new back end a seller lists a spot, then a buyer registers and is logged in.</summary>
+	public static string[] TwoDrivers (string end = null)
+	{
+		Start ();
+		string seller = Register ();
+		ListSpot (end);
+		Fresh ();
+		return new[] { seller, Register ("Ford") };
 	}
 
 	/// <summary>Logs in from a fresh start.</summary>
