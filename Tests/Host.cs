@@ -96,7 +96,7 @@ public static class Host
 	/// <summary>Lists a spot with the List Spot form at a typed address.</summary>
 	public static string ListSpot (string end = null, string street = "250 Mission St")
 	{
-		Run ("click UIRoot/Footer/ListSpot", "type UIRoot/ListSpotForm/Street " + street, "type UIRoot/ListSpotForm/City San Francisco", "type UIRoot/ListSpotForm/Details By the hydrant");
+		Run ("click UIRoot/Footer/ListSpot", "type UIRoot/ListSpotForm/Street " + street, "type UIRoot/ListSpotForm/City San Francisco", "type UIRoot/ListSpotForm/Details By the hydrant", "click UIRoot/ListSpotForm/Camera", "click UIRoot/CameraPreview");
 		if (end != null)
 			Run ("type UIRoot/ListSpotForm/End " + end);
 		return Run ("click UIRoot/ListSpotForm/Post");
