@@ -1,5 +1,4 @@
 using System;
-using System.Net.Http;
 using Xunit;
 
 public class ClaimTests
@@ -29,9 +28,8 @@ public class ClaimTests
 	{
 		Host.TwoDrivers ();
 		Host.Run ("click UIRoot/MapMarkers/Spot/Marker");
-		var post = new Func<string, string> (fields => new HttpClient ().PostAsync (Scene.url + "/api", new FormUrlEncodedContent (Array.ConvertAll (fields.Split (' '), f => new System.Collections.Generic.KeyValuePair<string, string> (f.Split ('=')[0], f.Split ('=')[1])))).Result.Content.ReadAsStringAsync ().Result);
-		post ("action=register username=third password=pw first=T last=D email=t@x");
-		post ("action=claim username=third password=pw listing=1");
+		Host.Post ("action=register username=third password=pw first=T last=D email=t@x");
+		Host.Post ("action=claim username=third password=pw listing=1");
 		Host.Run ("click " + Details + "Claim");
 		Assert.Equal ("That spot has already been claimed.", Host.Text (Details + "Message"));
 		Assert.True (Host.Enabled (Details + "Claim"));

@@ -112,6 +112,13 @@ public static class Host
 		return new[] { seller, Register ("Ford") };
 	}
 
+	/// <summary>Another phone's request to the back end: "key=value" fields, space separated.</summary>
+	public static string Post (string fields)
+	{
+		var form = new System.Net.Http.FormUrlEncodedContent (fields.Split (' ').Select (f => new System.Collections.Generic.KeyValuePair<string, string> (f.Split ('=')[0], f.Split ('=')[1])));
+		return new System.Net.Http.HttpClient ().PostAsync (Scene.url + "/api", form).Result.Content.ReadAsStringAsync ().Result;
+	}
+
 	/// <summary>Logs in from a fresh start.</summary>
 	public static string Login (string username, string password = "secret")
 	{
