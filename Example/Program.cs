@@ -14,6 +14,7 @@ public static class Program
 	{
 		var services = Services.Start ();
 		Scene.url = Services.Address (services);
+		Console.WriteLine ("Services at " + Scene.url);
 		Engine.scenes.Add (Scene.Build);
 		Engine.Load (Engine.scenes[0]);
 		Engine.Run (0.1f);

@@ -34,7 +34,6 @@ namespace SimpleJSON
 
 		public int AsInt { get { int.TryParse (Value, out int v); return v; } }
 		public float AsFloat { get { float.TryParse (Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v); return v; } }
-		public bool AsBool { get { return Value == "true"; } }
 
 		public IEnumerable<JSONNode> Childs {
 			get {
