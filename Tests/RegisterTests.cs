@@ -40,6 +40,6 @@ public class RegisterTests
 		Assert.True (Host.Active ("UIRoot/Registration/Next2"));
 		Host.Run ("click UIRoot/Registration/Next2");
 		Assert.Equal ("Missing information", Host.Text ("UIRoot/Registration/Error"));
-		Assert.Null (User.player.activeCar);
+		Assert.Equal ("Next", Host.Text ("UIRoot/Registration/Next2/Label"));
 	}
 }
