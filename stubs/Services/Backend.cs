@@ -19,7 +19,7 @@ public class Backend
 	private readonly List<Car> _cars = new List<Car> ();
 	private readonly List<Listing> _listings = new List<Listing> ();
 	private readonly List<byte[]> _pictures = new List<byte[]> ();
-	public readonly List<(int user, string text, int? listing)> feedback = new List<(int, string, int?)> ();
+	private readonly List<(int user, string text, int? listing)> _feedback = new List<(int, string, int?)> ();
 	private readonly object _lock = new object ();
 
 	public byte[] Picture (int id)
@@ -80,7 +80,7 @@ public class Backend
 		case "feedback":
 			if (F ("feedback") == "")
 				return Refuse ("INVALID_DATA", "The feedback is blank.");
-			feedback.Add ((me.id, F ("feedback"), listing?.id));
+			_feedback.Add ((me.id, F ("feedback"), listing?.id));
 			return Reply ("SUCCESS", new JsonObject ());
 		case "get_listings":
 			double[] p = Services.Point (F ("lat") + "," + F ("lng"));
