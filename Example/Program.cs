@@ -12,16 +12,22 @@ public static class Program
 {
 	public static void Main (string[] args)
 	{
-		var services = Services.Start ();
-		Scene.url = Services.Address (services);
+		// The services already at the address given, else a new, empty instance of our own.
+		var services = args.Length > 0 ? null : Services.Start ();
+		Scene.url = args.Length > 0 ? args[0] : Services.Address (services);
 		Console.WriteLine ("Services at " + Scene.url);
 		Engine.scenes.Add (Scene.Build);
-		Engine.Load (Engine.scenes[0]);
-		Engine.Run (0.1f);
+		bool started = false;
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
 			if (line.Trim () == "" || line.StartsWith ("#"))
 				continue;
+			// The gps lines before any other command are the phone's location as the app starts.
+			if (!started && !line.StartsWith ("gps")) {
+				started = true;
+				Engine.Load (Engine.scenes[0]);
+				Engine.Run (0.1f);
+			}
 			try {
 				Console.WriteLine (Command (line));
 			} catch (Exception e) {
@@ -29,7 +35,7 @@ public static class Program
 			}
 			Engine.Run (0.1f);
 		}
-		services.StopAsync ().Wait ();
+		services?.StopAsync ().Wait ();
 	}
 
 	/// <summary>Carries out one command line; returns what it prints.</summary>
@@ -102,7 +108,7 @@ public static class Program
 		return Enumerable.Range (0, t.childCount).Select (t.GetChild);
 	}
 
-	/// <summary>The open menu, then each active label, input, button and tween, and the map.</summary>
+	/// <summary>The open menu, then each active label, input, button, animation and tween, and the map.</summary>
 	public static string Show ()
 	{
 		var lines = new List<string> { "menu: " + (Menu.current == 0 ? "none" : Menu.current.ToString ()) };
@@ -132,6 +138,8 @@ public static class Program
 			lines.Add (path + ": button" + (button.enabled ? "" : " (disabled)"));
 		if (go.GetComponent<UITexture> () is UITexture texture && texture.mainTexture != null)
 			lines.Add (path + ": picture " + texture.mainTexture.width + "x" + texture.mainTexture.height);
+		if (go.GetComponent<Animation> () is Animation animation && animation.playing != null)
+			lines.Add (path + ": animation " + animation.playing);
 		if (go.GetComponent<UITweener> () is UITweener tweener)
 			lines.Add (path + ": tween " + tweener.tweenFactor.ToString ("0.0", CultureInfo.InvariantCulture));
 		var names = new Dictionary<string, int> ();

@@ -221,6 +221,8 @@ public static class Scene
 		GameObject check = Obj ("Check", remember);
 		Slide (check, -50, 0, 0);
 		loginButton.rememberPassword = PlayTween (remember, check, EnableCondition.DoNothing, DisableCondition.DoNotDisable);
+		// NGUI plays it on each click; this runs before RememberMeToggle flips the flag, so it plays toward the new value.
+		remember.GetComponent<UIButton> ().onClick.Add (() => loginButton.rememberPassword.Play (!LoginButton.savePassword));
 		loginButton.tweenOut = new[] { PlayTween (loginButton.gameObject, login, EnableCondition.DoNothing, DisableCondition.DisableAfterForward) };
 
 		// The registration wizard, sliding in over the login panel.
@@ -338,6 +340,7 @@ public static class Scene
 		MessageScreen messages = panels.header.messages.AddComponent<MessageScreen> ();
 		messages.messageScreen = Obj ("MessageScreen", root);
 		Label ("Label", messages.messageScreen, "No messages");
+		panels.transitionHeader.messages.AddComponent<MessageScreen> ().messageScreen = messages.messageScreen;
 
 		NotificationManager notifications = Obj ("NotificationManager").AddComponent<NotificationManager> ();
 		notifications.panel = Obj ("Notification", root, false);

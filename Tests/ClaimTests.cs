@@ -19,6 +19,7 @@ public class ClaimTests
 		string screen = Host.Run ("click " + Details + "Claim");
 		Assert.Contains ("menu: Map", screen);
 		Assert.Contains ("marker: Claim listing 1", screen);
+		Assert.Contains ("drag on", screen);
 		Assert.Same (spot, ExchangeDetails.listing);
 		Assert.True (Host.Active ("UIRoot/Footer/ExchangeDetails/Countdown"));
 	}

@@ -13,6 +13,7 @@ public class LoginTests
 		Assert.Contains ("menu: Map", screen);
 		Assert.Contains ("marker: UserLoc", screen);
 		Assert.False (Host.Active ("UIRoot/Login"));
+		Assert.Equal (1, Program.Find ("UIRoot/Login/RememberMe/Check").GetComponent<UITweener> ().tweenFactor);
 		Assert.Equal ("", Host.Text ("UIRoot/Login/Username"));
 		Assert.Equal (name, Host.Text ("UIRoot/Menus/Profile/Username"));
 		Assert.Equal ("Honda Civic (7ABC123)", Host.Text ("UIRoot/Menus/Profile/Car"));

@@ -37,10 +37,9 @@ public class MenuTests
 	{
 		Host.Start ();
 		Assert.Equal (DateTime.Now.ToString ("t"), Host.Text ("UIRoot/Header/Clock"));
-		Host.Run ("click UIRoot/Login/Logo");
-		Assert.Equal ("Intro", Program.Find ("UIRoot/Login/Logo").GetComponent<Animation> ().playing);
+		Assert.Contains ("UIRoot/Login/Logo: animation Intro", Host.Run ("click UIRoot/Login/Logo"));
 		Assert.False (Host.Active ("UIRoot/MessageScreen"));
-		Host.Run ("click UIRoot/Header/Messages");
+		Host.Run ("click UIRoot/TransitionHeader/Messages");
 		Assert.True (Host.Active ("UIRoot/MessageScreen"));
 
 		Menu.SetMenu (MenuEnum.CollectFish, false);

@@ -42,6 +42,9 @@ public static class Menu
 		}
 		current = menu;
 		PanelManager.Panel (menu).OpenImmediate ();
+		// Every way back to the map passes here, so the controls Spot Details and Exchange switched off come back on.
+		if (menu == MenuEnum.Map)
+			MapManager.EnableControls ();
 
 		string title = Regex.Replace (menu.ToString (), @"(\B[A-Z])", " $1");
 		HeaderType type = menu == MenuEnum.Map ? HeaderType.Home : HeaderType.Sub;
