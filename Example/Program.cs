@@ -130,7 +130,7 @@ public static class Program
 		if (!t.gameObject.activeSelf)
 			return;
 		GameObject go = t.gameObject;
-		if (go.GetComponent<UILabel> () is UILabel label && label.text != "")
+		if (go.GetComponent<UILabel> () is UILabel label && !string.IsNullOrEmpty (label.text))
 			lines.Add (path + ": " + label.text.Replace ("\n", " / "));
 		if (go.GetComponent<UIInput> () is UIInput input)
 			lines.Add (path + ": [" + input.value + "]" + (input.enabled ? "" : " (disabled)"));

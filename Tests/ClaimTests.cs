@@ -42,7 +42,14 @@ public class ClaimTests
 		Host.Start ();
 		string name = Host.Register ();
 		Host.ListSpot ();
+		Database database = Program.Find ("Database").GetComponent<Database> ();
+		string url = database.url;
+		database.url = "http://127.0.0.1:1/api";
 		Host.Run ("click UIRoot/Footer/SpotListed", "click " + Details + "ReturnToCar");
+		database.url = url;
+		Assert.Equal ("An unknown error has occurred.  Please try again.", Host.Text (Details + "Message"));
+		Assert.True (Host.Enabled (Details + "ReturnToCar"));
+		Host.Run ("click " + Details + "ReturnToCar");
 		Listing listing = Listing.playerListed;
 		Assert.Equal (ListingStatus.Returning, listing.status);
 		Assert.InRange ((listing.end - DateTime.Now).TotalMinutes, 2.9, 3);

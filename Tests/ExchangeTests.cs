@@ -44,9 +44,14 @@ public class ExchangeTests
 	[Fact]
 	public void TheFinishButtonWaitsForTheLastTenMinutesAndTheFooterForTheEnd ()
 	{
-		Claim ();
+		string seller = Claim ()[0];
 		Assert.Equal ("Waiting for Exchange Time", Host.Text (Exchange + "FinishLabel"));
 		Assert.False (Program.Find (Exchange + "Finish").activeSelf);
+		Host.Login (seller);
+		ExchangeDetails.listing.end = DateTime.Now.AddSeconds (602);
+		ExchangeDetails.SetListing (ExchangeDetails.listing);
+		Host.Run ("type UIRoot/Menus/Map/Search 100 Market St", "click UIRoot/Menus/Map/Go", "wait 1.2");
+		Assert.Equal ("Waiting for Exchange Time", Host.Text (Exchange + "FinishLabel"));
 		ExchangeDetails.listing.end = DateTime.Now.AddSeconds (1);
 		ExchangeDetails.SetListing (ExchangeDetails.listing);
 		Host.Run ();

@@ -17,8 +17,16 @@ public class ListSpotTests
 		Assert.Equal ("100 Market St|San Francisco|CA|94105", string.Join ("|", Host.Text (Form + "Street"), Host.Text (Form + "City"), Host.Text (Form + "State"), Host.Text (Form + "Zip")));
 
 		Host.Login (name);
-		screen = Host.Run ("click UIRoot/Footer/ListSpot", "type " + Form + "Street 250 Mission St", "type " + Form + "Details By the hydrant", "click " + Form + "Camera", "click UIRoot/CameraPreview", "click " + Form + "Post");
+		Environment.SetEnvironmentVariable ("TZ", "America/New_York");
+		TimeZoneInfo.ClearCachedData ();
+		try {
+			screen = Host.Run ("click UIRoot/Footer/ListSpot", "type " + Form + "End 23:59", "type " + Form + "Street 250 Mission St", "type " + Form + "Details By the hydrant", "click " + Form + "Camera", "click UIRoot/CameraPreview", "click " + Form + "Post");
+		} finally {
+			Environment.SetEnvironmentVariable ("TZ", null);
+			TimeZoneInfo.ClearCachedData ();
+		}
 		Listing listing = Listing.playerListed;
+		Assert.Equal ("23:59", listing.end.ToString ("HH:mm"));
 		Assert.Equal (37.7915f, listing.location.coordinates.lat, 4);
 		Assert.Equal ("By the hydrant", listing.details);
 		Assert.Equal (listing.picture.EncodeToPNG (), new HttpClient ().GetByteArrayAsync (listing.pictureURL).Result);

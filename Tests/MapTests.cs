@@ -33,8 +33,11 @@ public class MapTests
 		Host.Run ("type UIRoot/Menus/Map/Search Nowhere Lane", "click UIRoot/Menus/Map/Go");
 		Assert.Equal (37.7526f, MapManager.center.lat, 4);
 
+		Coordinates driver = MapManager.GetUserLocation ().coord;
+		float x = MapManager.CoordToWorldPos (driver).x;
 		Host.Run ("click UIRoot/Menus/Map/ZoomIn");
 		Assert.Equal (-0.5f, Camera.main.transform.position.y);
+		Assert.Equal (x, MapManager.CoordToWorldPos (driver).x, 3);
 		Host.Run ("click UIRoot/Menus/Map/ZoomOut", "drag UIRoot/Menus/Map/Drag 568 0");
 		Assert.Equal (-0.25f, Camera.main.transform.position.x, 3);
 		Host.Run ("click UIRoot/Menus/Map/ToggleDrag", "drag UIRoot/Menus/Map/Drag 568 0");
@@ -58,5 +61,8 @@ public class MapTests
 		Console.SetOut (new StreamWriter (Console.OpenStandardOutput ()) { AutoFlush = true });
 		Assert.Contains ("Location services are not enabled", log.ToString ());
 		Assert.Same (center, MapManager.center);
+		string screen = Host.Run ("type UIRoot/Menus/Map/Search 3000 24th St", "click UIRoot/Menus/Map/Go");
+		Assert.Contains ("Map Z15: 0,0", screen);
+		Assert.DoesNotContain ("marker: UserLoc", screen);
 	}
 }

@@ -36,7 +36,8 @@ public class RegisterTests
 		Assert.Equal ("That username is already taken.", Host.Text ("UIRoot/Registration/Error"));
 		Assert.True (Host.Active ("UIRoot/Registration/Next/Button") && Host.Enabled ("UIRoot/Registration/Next/Button"));
 
-		Host.Run ("click UIRoot/Registration/Cancel/Button", "wait 0.4", "click UIRoot/Login/Register", "type " + General + "Username newname", "click UIRoot/Registration/Next/Button");
+		Assert.Contains ("UIRoot/Registration: tween 0.0", Host.Run ("click UIRoot/Registration/Cancel/Button", "wait 0.4"));
+		Host.Run ("click UIRoot/Login/Register", "type " + General + "Username newname", "click UIRoot/Registration/Next/Button");
 		Assert.True (Host.Active ("UIRoot/Registration/Next2"));
 		Host.Run ("click UIRoot/Registration/Next2");
 		Assert.Equal ("Missing information", Host.Text ("UIRoot/Registration/Error"));

@@ -50,7 +50,7 @@ public class ClaimSpotButton : MonoBehaviour
                 break;
             default:
                 // Server error text is shown when present; otherwise a generic message.
-                if(node["error"] != null)
+                if(node != null && node["error"] != null)
                     SpotDetails.SetMessage(node["error"].Value);
                 else
                     SpotDetails.SetMessage("An unknown error has occurred.  Please try again.");
@@ -73,7 +73,7 @@ public class ClaimSpotButton : MonoBehaviour
                     placeTween.Play(true);
                 break;
             default:
-                if (node["error"] != null)
+                if (node != null && node["error"] != null)
                     SpotDetails.SetMessage(node["error"].Value);
                 else
                     SpotDetails.SetMessage("An unknown error has occurred.  Please try again.");

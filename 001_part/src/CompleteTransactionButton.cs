@@ -25,7 +25,7 @@ public class CompleteTransactionButton : MonoBehaviour
                 Footer.SetNone();
                 break;
             default:
-                if(node["error"] != null)
+                if(node != null && node["error"] != null)
                     message.text = node["error"].Value;
                 else
                     message.text = "An unknown error has occurred.  Please try again.";

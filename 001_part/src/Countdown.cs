@@ -57,7 +57,7 @@ public class Countdown : MonoBehaviour
 		{
 			ExchangeDetails.DisableFinish();
 			yield return new WaitForSeconds(waitTime);
-			if (listing != l)
+			if (ExchangeDetails.listing != l)
 			{
 				yield break;
 			}

@@ -23,7 +23,7 @@ public class CurrentLocationButton : MonoBehaviour {
 
 	public void SetToCurrentLoc () {
 		actualLoc = true;
-		coord = MapManager.GetUserLocation().coord;
+		coord = MapManager.GetUserLocation()?.coord;
 		if (coord != null) {
 			// Reverse geocoding uses the "lat,lng" text form.
 			Geocode.GetGeocode (coord.lat + "," + coord.lng, CoordToLoc);

@@ -62,7 +62,7 @@ public class FeedbackButton : MonoBehaviour
                 ResetFeedback();
             break;
             default:
-                if (node["error"] != null)
+                if (node != null && node["error"] != null)
                     message.text = node["error"].Value;
                 else
                     message.text = "An unknown error has occurred.  Please try again.";

@@ -15,7 +15,7 @@ public class ImParkedButton : MonoBehaviour
 	public void OnClick()
 	{
 		SetEnabled(false);
-		coord = MapManager.GetUserLocation().coord;
+		coord = MapManager.GetUserLocation()?.coord;
 		ed = DateTime.Now;
 		// The listing ends 12 hours after the press, e.g. 09:00 gives 21:00.
 		ed = ed.AddHours (12);
@@ -69,7 +69,7 @@ public class ImParkedButton : MonoBehaviour
                 MapManager.EnableControls();
                 break;
             default:
-                if (node["error"] != null)
+                if (node != null && node["error"] != null)
                     message.text = node["error"].Value;
                 else
                     message.text = "An unknown error has occurred.  Please wait a while and try again.";

@@ -181,7 +181,9 @@ public class MapManager : MonoBehaviour
         isLoaded = true;
         
         DatabaseController.GetListings(GetListingsCallback, loc);
-        PlaceUserMarker(User.player);
+        // The player's marker needs a position, so it is placed only while the location service runs.
+        if (GetUserLocation() != null)
+            PlaceUserMarker(User.player);
         // Preloads the centre tile of the neighbouring zoom levels, staying within zoom 4 to 16.
         if (zoom > 4)
             AddMap(0, 0, zoom - 1);
@@ -203,7 +205,9 @@ public class MapManager : MonoBehaviour
         foreach (Marker marker in markers.Values)
         {
             Destroy(marker.mapPos.gameObject);
-            Destroy(marker.gameObject);
+            // The widget's root goes too; a marker left from an unloaded scene is already gone.
+            if (marker != null)
+                Destroy(marker.transform.parent.gameObject);
         }
         markers.Clear();
         Listing.Clear();
@@ -472,8 +476,8 @@ public class MapManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Gives the offset from center in tile spans at the current zoom, with latitude on z. A point
-    /// one tile width east of centre gets x = 1.
+    /// Gives the offset from center in world units, where tiles sit, with latitude on z: tile spans at
+    /// the current zoom times scale. A point one zoom-14 tile width east of centre gets x = 1.
     /// </summary>
     public static Vector3 CoordToWorldPos(Coordinates coord)
     {
@@ -481,7 +485,7 @@ public class MapManager : MonoBehaviour
         float lngDiff = corners[0].lng - corners[1].lng;
         float latDiff = corners[0].lat - corners[1].lat;
 
-        return new Vector3((coord.lng - center.lng) / lngDiff, 14 - zoom, (coord.lat - center.lat) / latDiff);
+        return new Vector3((coord.lng - center.lng) / lngDiff * scale, 14 - zoom, (coord.lat - center.lat) / latDiff * scale);
     }
 
     /// <summary>

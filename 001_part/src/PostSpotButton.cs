@@ -50,7 +50,7 @@ public class PostSpotButton : MonoBehaviour {
 		case DatabaseResponse.SUCCESS:
 			int id = node["id"].AsInt;
 			// Times are stored as local time to match how the entered end time was parsed.
-			Listing listing = Listing.Add (id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now.ToLocalTime(), ed.ToLocalTime(), location.loc, details.value, node["picture"].Value, picture.photo);
+			Listing listing = Listing.Add (id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now.ToLocalTime(), ed, location.loc, details.value, node["picture"].Value, picture.photo);
 			MapManager.PlaceListingMarker (listing);
 			foreach (UIPlayTween tween in gameObject.GetComponents<UIPlayTween>()) {
 				tween.Play (true);
@@ -58,7 +58,7 @@ public class PostSpotButton : MonoBehaviour {
 			MapManager.EnableControls();
 			break;
 		default:
-			if (node["error"] != null) {
+			if (node != null && node["error"] != null) {
 				message.text = node["error"].Value;
 			} else {
 				message.text = "An unknown error has occurred.  Please wait a while and try again.";

@@ -57,8 +57,8 @@ public class RegisterButton : MonoBehaviour {
 				return;
 			}
 			SetEnabled(false);
-			// Cancel stays disabled from here on, since after a successful sign-up the account
-			// exists and the cancel button is hidden.
+			// Cancel stays disabled during the request; after a successful sign-up the account
+			// exists and the cancel button is hidden, after a failure it comes back.
 			cancelButton.enabled = false;
 			DatabaseController.Register(RegisterCallback, firstName.value, lastName.value, username.value, email.value, password.value);
 			break;
@@ -101,12 +101,13 @@ public class RegisterButton : MonoBehaviour {
 			MapManager.CenterGPS();
 			break;
 		default:
-			// Guards against a null node, unlike the other callbacks in this app.
+			// Guards against a null node, as the other callbacks in this app do.
 			if (node != null && node["error"] != null) {
 				registerError.text = node["error"].Value;
 			} else {
 				registerError.text = "An unknown error has occurred.  Please wait a while and try again.";
 			}
+			cancelButton.enabled = true;
 			break;
 		}
 		SetEnabled ();

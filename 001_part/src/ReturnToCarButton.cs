@@ -60,7 +60,7 @@ public class ReturnToCarButton : MonoBehaviour {
 			}
 			break;
 		default:
-			if (node["error"] != null) {
+			if (node != null && node["error"] != null) {
 				SpotDetails.SetMessage (node["error"].Value);
 			} else {
 				SpotDetails.SetMessage ("An unknown error has occurred.  Please try again.");
