@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public class CameraButton : MonoBehaviour
 {
@@ -11,7 +10,7 @@ public class CameraButton : MonoBehaviour
 	private void OnClick ()
 	{
 		// The device camera stays open until PicCallback delivers a photo.
-		cam.Open (new Action<Texture2D> (PicCallback));
+		cam.Open (PicCallback);
 	}
 
 	private void PicCallback (Texture2D picture)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using SimpleJSON;
 
 /// <summary>
@@ -24,11 +23,11 @@ public class ClaimSpotButton : MonoBehaviour
             SetEnabled(false);
             if(SpotDetails.listing.user == User.player) 
             {
-                DatabaseController.RemoveListing(new Action<DatabaseResponse, JSONNode>(CancelListingCallback), SpotDetails.listing);
+                DatabaseController.RemoveListing(CancelListingCallback, SpotDetails.listing);
             }
             else
             {
-                DatabaseController.Claim(new Action<DatabaseResponse, JSONNode>(ClaimCallback), SpotDetails.listing, User.player.activeCar);
+                DatabaseController.Claim(ClaimCallback, SpotDetails.listing, User.player.activeCar);
             }
         }
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using SimpleJSON;
 
 public class CompleteTransactionButton : MonoBehaviour
@@ -12,7 +11,7 @@ public class CompleteTransactionButton : MonoBehaviour
 		// All buttons stay off until the callback so completion isn't sent twice.
 		SetEnabled(false);
         // Sends Karma.value, the rating set with KarmaUp and KarmaDown.
-        DatabaseController.CompleteTransaction(new Action<DatabaseResponse, JSONNode>(CompleteTransactionCallback), ExchangeDetails.listing.id, Karma.value);
+        DatabaseController.CompleteTransaction(CompleteTransactionCallback, ExchangeDetails.listing.id, Karma.value);
     }
 
     private void CompleteTransactionCallback(DatabaseResponse response, JSONNode node)

@@ -39,9 +39,9 @@ public class FeedbackButton : MonoBehaviour
                     // In listing mode feedback is tied to the exchange's listing id; otherwise
                     // null is sent.
                     if(listing)
-                        DatabaseController.LeaveFeedback(new Action<DatabaseResponse, JSONNode>(FeedbackCallback), feedback.value, ExchangeDetails.listing.id);
+                        DatabaseController.LeaveFeedback(FeedbackCallback, feedback.value, ExchangeDetails.listing.id);
                     else
-                        DatabaseController.LeaveFeedback(new Action<DatabaseResponse, JSONNode>(FeedbackCallback), feedback.value, null);
+                        DatabaseController.LeaveFeedback(FeedbackCallback, feedback.value, null);
                 }
                 break;
         }

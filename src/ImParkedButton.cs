@@ -22,7 +22,7 @@ public class ImParkedButton : MonoBehaviour
 
 		// With no coordinates nothing further runs and the button remains disabled.
 		if (coord != null)
-			Geocode.GetGeocode (coord.lat + "," + coord.lng, new Action<Geocode.Response, List<MapLocation>> (CoordToLoc));
+			Geocode.GetGeocode (coord.lat + "," + coord.lng, CoordToLoc);
 	}
 
 	private void CoordToLoc(Geocode.Response response, List<MapLocation> loclist) 
@@ -50,7 +50,7 @@ public class ImParkedButton : MonoBehaviour
 		}
 		else 
         {
-			DatabaseController.AddListing(new Action<DatabaseResponse, JSONNode>(PostCallback), SpaceType.Public, DateTime.Now, ed, loc, User.player.activeCar, null, null);
+			DatabaseController.AddListing(PostCallback, SpaceType.Public, DateTime.Now, ed, loc, User.player.activeCar, null, null);
 		}
 	}
 

@@ -21,7 +21,7 @@ public class LoginButton : MonoBehaviour
         if (PlayerPrefs.HasKey("username"))
         {
             savePassword = true;
-			rememberPassword.Play(@forward: true);
+			rememberPassword.Play(forward: true);
             username.value = PlayerPrefs.GetString("username");
             // The stored password is SimpleAES-encrypted and decrypted here.
             password.value = new SimpleAES().DecryptString(PlayerPrefs.GetString("password"));
@@ -45,7 +45,7 @@ public class LoginButton : MonoBehaviour
 
         SetEnabled(false);
         Database.SetLogin(username.value, password.value);
-        DatabaseController.UserDetails(new Action<DatabaseResponse, JSONNode>(LoginCallback), username.value);
+        DatabaseController.UserDetails(LoginCallback, username.value);
     }
 
 	public void LoginCallback(DatabaseResponse response, JSONNode node) 
