@@ -52,12 +52,11 @@ public class Countdown : MonoBehaviour
 		// = 900. At zero or less, the finish button turns on at once.
 		int waitTime = (int)(listing.end - DateTime.Now).TotalSeconds - 600;
 
-		var l = listing;
 		if (waitTime > 0)
 		{
 			ExchangeDetails.DisableFinish();
 			yield return new WaitForSeconds(waitTime);
-			if (ExchangeDetails.listing != l)
+			if (ExchangeDetails.listing != listing)
 			{
 				yield break;
 			}

@@ -23,8 +23,6 @@ public class ExchangeDetails : MonoBehaviour
 
 	private static ExchangeDetails _instance;
 
-	private static Listing _listing;
-
 #endregion
 
 	private void Awake()
@@ -121,10 +119,10 @@ public class ExchangeDetails : MonoBehaviour
 			}
 			else
 			{
-				if (!(string.IsNullOrEmpty(listing.pictureURL)))
-					{
-						Database.GetResource(SetListingImage, listing.pictureURL);
-					}
+				if (!string.IsNullOrEmpty(listing.pictureURL))
+				{
+					Database.GetResource(SetListingImage, listing.pictureURL);
+				}
 				else if (car != null)
 				{
 					if (car.picture != null)

@@ -25,7 +25,7 @@ public class MapManager : MonoBehaviour
     /// size 0.25 * scale. At zoom 13 that is height 1.5 and size 0.5. Changing zoom moves only the
     /// camera and loads no tiles.
     /// </summary>
-    public static int zoom { get { return _zoom; } set { _zoom = value; Vector3 pos = Camera.main.transform.position; Camera.main.transform.position = new Vector3(pos.x, 14.5f - _zoom, pos.z); Camera.main.orthographicSize = Camera.main.orthographicSize = 0.25f * scale; } }
+    public static int zoom { get { return _zoom; } set { _zoom = value; Vector3 pos = Camera.main.transform.position; Camera.main.transform.position = new Vector3(pos.x, 14.5f - _zoom, pos.z); Camera.main.orthographicSize = 0.25f * scale; } }
     public static int x { get; private set; }
     public static int y { get; private set; }
 
@@ -86,52 +86,48 @@ public class MapManager : MonoBehaviour
 
     IEnumerator _CenterGPS()
     {
+        if (!Input.location.isEnabledByUser)
         {
-            if (!Input.location.isEnabledByUser)
-            {
-                Debug.LogWarning("Location services are not enabled");
-                yield break;
-            }
-
-            if (Input.location.status != LocationServiceStatus.Running)
-            {
-                // Asks for 3 m accuracy and 3 m update distance. The compass is enabled so that
-                // GetUserLocation can report a heading.
-                Input.location.Start(3f, 3f);
-                Input.compass.enabled = true;
-            }
-
-            // Polls every 0.1 s with no timeout for as long as the service reports Initializing.
-            while (Input.location.status == LocationServiceStatus.Initializing)
-            {
-                yield return new WaitForSeconds(0.1f);
-            }
-
-            if (Input.location.status == LocationServiceStatus.Failed)
-            {
-                Debug.LogError("Location services failed to initialize");
-                yield break;
-            }
-
-            // Null if the service ended in any state other than Running, in which case the map is
-            // not recentred.
-            UserLocation userLoc = GetUserLocation();
-            if (userLoc != null)
-                CenterMap(userLoc.coord);
+            Debug.LogWarning("Location services are not enabled");
+            yield break;
         }
+
+        if (Input.location.status != LocationServiceStatus.Running)
+        {
+            // Asks for 3 m accuracy and 3 m update distance. The compass is enabled so that
+            // GetUserLocation can report a heading.
+            Input.location.Start(3f, 3f);
+            Input.compass.enabled = true;
+        }
+
+        // Polls every 0.1 s with no timeout for as long as the service reports Initializing.
+        while (Input.location.status == LocationServiceStatus.Initializing)
+        {
+            yield return new WaitForSeconds(0.1f);
+        }
+
+        if (Input.location.status == LocationServiceStatus.Failed)
+        {
+            Debug.LogError("Location services failed to initialize");
+            yield break;
+        }
+
+        // Null if the service ended in any state other than Running, in which case the map is
+        // not recentred.
+        UserLocation userLoc = GetUserLocation();
+        if (userLoc != null)
+            CenterMap(userLoc.coord);
     }
 
     public static UserLocation GetUserLocation()
     {
+        if (Input.location.status == LocationServiceStatus.Running)
         {
-            if (Input.location.status == LocationServiceStatus.Running)
-            {
-                LocationInfo locInfo = Input.location.lastData;
-                if (Input.compass.enabled)
-                    return new UserLocation(locInfo.latitude, locInfo.longitude, Input.compass.trueHeading);
-                // Heading is 0 whenever the compass is disabled.
-                return new UserLocation(locInfo.latitude, locInfo.longitude, 0);
-            }
+            LocationInfo locInfo = Input.location.lastData;
+            if (Input.compass.enabled)
+                return new UserLocation(locInfo.latitude, locInfo.longitude, Input.compass.trueHeading);
+            // Heading is 0 whenever the compass is disabled.
+            return new UserLocation(locInfo.latitude, locInfo.longitude, 0);
         }
         return null;
     }
@@ -251,11 +247,7 @@ public class MapManager : MonoBehaviour
 
                 // With equal upper and lower halves of h/2, the step is 3h/2 - h/2 = h, one tile
                 // height. Unequal halves shift the step accordingly.
-                loc = new Coordinates(0, 0)
-                {
-                    lat = loc.lat + (corners[0].lat - loc.lat) * 3 - (loc.lat - corners[1].lat),
-                    lng = loc.lng
-                };
+                loc = new Coordinates(loc.lat + (corners[0].lat - loc.lat) * 3 - (loc.lat - corners[1].lat), loc.lng);
             }
         }
         else if (y < 0)
@@ -265,19 +257,11 @@ public class MapManager : MonoBehaviour
                 if (i != 0)
                     corners = MercatorProjection.GetCorners(loc, z, size, size);
 
-                loc = new Coordinates(0, 0)
-                {
-                    lat = loc.lat - (loc.lat - corners[1].lat) * 3 + (corners[0].lat - loc.lat),
-                    lng = loc.lng
-                };
+                loc = new Coordinates(loc.lat - (loc.lat - corners[1].lat) * 3 + (corners[0].lat - loc.lat), loc.lng);
             }
         }
 
-        loc = new Coordinates(0, 0)
-        {
-            lat = loc.lat,
-            lng = loc.lng + lngDiff * x
-        };
+        loc = new Coordinates(loc.lat, loc.lng + lngDiff * x);
 
         gmap.centerLocation = loc;
         gmap.Refresh();
@@ -312,10 +296,7 @@ public class MapManager : MonoBehaviour
                 {
                     int id = listingNode["id"].AsInt;
                     Listing listing = Listing.Get(id);
-                    if (listing != null)
-                    {
-                    }
-                    else
+                    if (listing == null)
                     {
                         listing = Listing.Load(listingNode);
                         // An unclaimed listing carries the text "null" as its buyer id.

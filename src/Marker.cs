@@ -8,11 +8,6 @@ public abstract class Marker : MonoBehaviour
 {
 	public Transform mapPos;
 
-	protected Marker ()
-	{
-		
-	}
-
 	private static Camera _cam;
 
 	private void Awake ()

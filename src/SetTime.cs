@@ -5,11 +5,6 @@ public class SetTime : MonoBehaviour
 {
 	public UIInput timeInput;
 
-	public SetTime () 
-    {
-
-	}
-
     /// <summary>
     /// Sets the time to now plus input
     /// </summary>
