@@ -61,7 +61,7 @@ public class ImParkedButton : MonoBehaviour
             case DatabaseResponse.SUCCESS:
                 int id = node["id"].AsInt;
                 // The local listing mirrors the posted one, using the id the server returned.
-                Listing listing = Listing.Add(id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now.ToLocalTime(), ed.ToLocalTime(), loc, null, null, null);
+                Listing listing = Listing.Add(id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now, ed, loc, null, null, null);
                 MapManager.PlaceListingMarker(listing);
                 foreach(var tween in gameObject.GetComponents<UIPlayTween>())
                     tween.Play(true);

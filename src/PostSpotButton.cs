@@ -50,7 +50,7 @@ public class PostSpotButton : MonoBehaviour {
 		case DatabaseResponse.SUCCESS:
 			int id = node["id"].AsInt;
 			// Times are stored as local time to match how the entered end time was parsed.
-			Listing listing = Listing.Add (id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now.ToLocalTime(), ed, location.loc, details.value, node["picture"].Value, picture.photo);
+			Listing listing = Listing.Add (id, User.player, User.player.activeCar, SpaceType.Public, ListingStatus.Listed, DateTime.Now, ed, location.loc, details.value, node["picture"].Value, picture.photo);
 			MapManager.PlaceListingMarker (listing);
 			foreach (UIPlayTween tween in gameObject.GetComponents<UIPlayTween>()) {
 				tween.Play (true);

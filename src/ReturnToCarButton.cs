@@ -22,15 +22,15 @@ public class ReturnToCarButton : MonoBehaviour {
 	}
 
 	private void DirectionsCallback (string response) {
-		List<OnlineMapsDirectionStep> legs = OnlineMapsDirectionStep.TryParse (response);
+		List<OnlineMapsDirectionStep> steps = OnlineMapsDirectionStep.TryParse (response);
 		int time = 0;
-		for (int i = 0; i < legs.Count; i++) {
+		for (int i = 0; i < steps.Count; i++) {
 			// Step durations are summed; they are treated as seconds when converted to minutes
 			// below.
-			time += legs[i].duration;
+			time += steps[i].duration;
 		}
 		// Falls back to 300 s (five minutes) when no route or zero time comes back.
-		if (legs.Count == 0 || time == 0) {
+		if (steps.Count == 0 || time == 0) {
 			time = 300;
 		}
 		DateTime latestEndTime = DateTime.Now;
